@@ -76,6 +76,7 @@ public class PlayerController : MonoBehaviour {
                 }
                 GameObject cameraOBJ = Instantiate(cameraPrefab[j]);
                 playerCamera[i] = cameraOBJ.GetComponent<CameraController>().InitializeCameraSystem(player[i].transform, playerMovement[i].mesh.transform);
+                Instantiate(minimapCameraPrefab).GetComponent<Minimap>().Activate(i);
             }
         }
         else {

@@ -1,0 +1,5 @@
+public enum GameSceneTypes
+{
+    Menu,
+    Play
+};

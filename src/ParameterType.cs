@@ -1,0 +1,8 @@
+public enum ParameterType
+{
+    UnityObject,
+    Script,
+    Int,
+    Float,
+    String
+};

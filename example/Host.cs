@@ -64,7 +64,7 @@ namespace Example
             foreach (Text text in Engine.FindAll<Text>())
                 if (Seen(text)) output.WriteLine("text " + text.name + ": " + text.text);
             foreach (Image image in Engine.FindAll<Image>())
-                if (Seen(image)) output.WriteLine("image " + image.name + ": fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + " alpha " + image.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+                if (Seen(image)) output.WriteLine("image " + image.name + ": fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + " alpha " + image.color.a.ToString("0.00", CultureInfo.InvariantCulture) + (image.sprite ? " " + image.sprite.name : ""));
             foreach (Menu menu in Engine.FindAll<Menu>())
                 if (menu.isOpen) output.WriteLine("menu " + menu.name + ": " + menu.GetComponentsInChildren<MenuSelectable>()[menu.currentSelection].name);
             PlayerController players = GameController.instance ? GameController.instance.GetPlayerController() : null;

@@ -1,4 +1,5 @@
 // The scenes, as Unity would load them: what the scripts reach for, set as the inspector would.
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -150,6 +151,71 @@ namespace Example
         static void Tutorial(Assets assets)
         {
             Transform level = Race(assets, out GameObject start);
+
+            Transform canvas = Make("TutorialCanvas").transform;
+            canvas.gameObject.AddComponent<Canvas>();
+            for (int i = 1; i <= 3; i++)
+            {
+                GameObject window = Popup("Window" + i, canvas);
+                window.tag = "TutorialWindow" + i;
+                Picture("Window" + i + " picture", window.transform);
+            }
+            GameObject text = Popup("TutorialText", canvas);
+            text.tag = "TutorialText";
+            text.AddComponent<Text>();
+
+            TutorialController tutorial = Make("TutorialController").AddComponent<TutorialController>();
+            tutorial.tag = "TutorialController";
+            tutorial.TutorialKeyboardList = new List<Sprite>();
+            tutorial.TutorialControllerList = new List<Sprite>();
+            for (int i = 1; i <= 3; i++)
+            {
+                tutorial.TutorialKeyboardList.Add(new Sprite { name = "Keyboard" + i });
+                tutorial.TutorialControllerList.Add(new Sprite { name = "Controller" + i });
+            }
+
+            // Stage 1: boost over a gap; stage 2: drift on an open square; stage 3: a trick off a
+            // drop; then the finish.
+            Transform stage2 = Make("Stage2", level, 200f, 2.5f, 0f).transform;
+            Transform stage3 = Make("Stage3", level, 600f, 2.5f, 0f).transform;
+            Transform finish = Make("Finish", level, 900f, 2.5f, 0f).transform;
+
+            Track(level, "Boost run", 0f, -20f, 300f);
+            Track(level, "Boost landing", -30f, 360f, 500f);
+            Checkpoint(level, 0, 0f, 0f, 0f);
+            Trigger<StartTutorial>("StartTutorial", level, new Vector3(0f, 2f, 0f), new Vector3(40f, 6f, 10f));
+            TutorialTransform boosted = Trigger<TutorialTransform>("BoostDone", level, new Vector3(0f, -28f, 450f), new Vector3(40f, 6f, 6f));
+            boosted.TransformTo = stage2;
+            boosted.TransformBack = start.transform;
+
+            Box("Drift square", level, new Vector3(200f, -5f, 130f), new Vector3(300f, 10f, 300f), TerrainLayer);
+            Checkpoint(level, 1, 200f, 0f, 0f);
+            DriftTracker drift = Trigger<DriftTracker>("DriftTracker", level, new Vector3(200f, 2f, 40f), new Vector3(40f, 6f, 6f));
+            drift.MaxDriftTime = 10f;
+            drift.ToTransform = stage3;
+            Trigger<DriftFail>("DriftFail", level, new Vector3(200f, 2f, 275f), new Vector3(300f, 6f, 6f)).transformTo = stage2;
+
+            Track(level, "Trick run", 0f, -20f, 300f, "Untagged", 600f);
+            Track(level, "Trick landing", -100f, 250f, 800f, "Untagged", 600f);
+            Checkpoint(level, 2, 600f, 0f, 0f);
+            Trigger<TrickTutorialStart>("TrickTutorialStart", level, new Vector3(600f, 2f, 20f), new Vector3(40f, 6f, 6f));
+            TutorialTrickTransform trick = Trigger<TutorialTrickTransform>("TrickDone", level, new Vector3(600f, -98f, 650f), new Vector3(40f, 6f, 6f));
+            trick.RequiredPoints = 50;
+            trick.TransformTo = finish;
+            trick.TransformBack = stage3;
+
+            Track(level, "Finish run", 0f, -20f, 300f, "Untagged", 900f);
+            Checkpoint(level, 3, 900f, 0f, 200f, true);
+            Make("WhiteFadeTarget", level, 900f, 2.5f, 250f).tag = "WhiteFadeTarget";
+            Trigger<DeathTrigger>("DeathVolume", level, new Vector3(480f, -50f, 320f), new Vector3(1040f, 220f, 800f));
+        }
+
+        static GameObject Popup(string name, Transform canvas)
+        {
+            GameObject popup = Make(name, canvas);
+            popup.AddComponent<CanvasGroup>().alpha = 0f;
+            popup.AddComponent<Popup>().fadeTime = Engine.FrameTime;
+            return popup;
         }
     }
 }

@@ -122,7 +122,7 @@ namespace Example
             Track(level, "Track lower", -100f, 900f, 2500f);
 
             Checkpoint(level, 0, 0f, 0f, 0f);
-            Trigger<KillTrigger>("KillZone", level, new Vector3(15f, 2f, 70f), new Vector3(8f, 6f, 20f));
+            Trigger<KillTrigger>("KillZone", level, new Vector3(12f, 2f, 70f), new Vector3(8f, 6f, 60f));
             Trigger<BoostTrigger>("BoostPad", level, new Vector3(0f, 1f, 200f), new Vector3(40f, 4f, 6f));
             Checkpoint(level, 1, 0f, 0f, 300f);
             Checkpoint(level, 2, 0f, 0f, 700f);

@@ -47,7 +47,8 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true, keptOnLoad, prefab;
+        internal bool selfActive = true, keptOnLoad, prefab;
+        public bool activeSelf { get { return selfActive; } }
         public Transform transform { get; internal set; }
         public string tag = "Untagged";
         public int layer;
@@ -68,15 +69,15 @@ namespace UnityEngine
             {
                 if (destroyed || isPrefab) return false;
                 for (Transform t = transform; t != null; t = t.parent)
-                    if (!t.gameObject.activeSelf) return false;
+                    if (!t.gameObject.selfActive) return false;
                 return true;
             }
         }
 
         public void SetActive(bool value)
         {
-            if (activeSelf == value) return;
-            activeSelf = value;
+            if (selfActive == value) return;
+            selfActive = value;
             if (value) Engine.Wake(this);
         }
 

@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            GameObject go = new GameObject(source.name, true) { tag = source.tag, layer = source.layer, activeSelf = source.activeSelf };
+            GameObject go = new GameObject(source.name, true) { tag = source.tag, layer = source.layer, selfActive = source.selfActive };
             map[source] = go;
             foreach (Component c in source.components)
             {
@@ -30,7 +30,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly && !f.IsLiteral)
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && !f.IsLiteral)
                         yield return f;
         }
 

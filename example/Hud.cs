@@ -41,7 +41,13 @@ namespace Example
             pause.restart = Item(hud.pauseMenu, "Restart", () => GameController.instance.Restart()).gameObject.AddComponent<Button>();
             pause.quit = Item(hud.pauseMenu, "Quit", () => GameController.instance.ChangeLevel("menu_main")).gameObject.AddComponent<Button>();
 
+            GameObject finish = Make("FinishPopup", t);
+            finish.AddComponent<CanvasGroup>().alpha = 0f;
+            finish.AddComponent<Popup>().fadeTime = 0.25f;
+            Label("Finish", finish.transform, "Finish!");
+
             hud.highscoreEnter = Menu("NameEntry", t);
+            hud.highscoreEnter.onMenuOpen = Event(() => GameObject.Find("FinishPopup").GetComponent<Popup>().ShowPopupForTime(1.5f));
             Item(hud.highscoreEnter, "Confirm", hud.ConfirmPressed);
             hud.nameInput = Label("NameInput", hud.highscoreEnter.transform, "");
             TextCaret caret = hud.nameInput.gameObject.AddComponent<TextCaret>();

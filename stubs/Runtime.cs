@@ -13,7 +13,8 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float fixedDeltaTime { get { return Engine.FrameTime; } }
         public static float time { get { return (float)timeAsDouble; } }
-        public static float realtimeSinceStartup { get; private set; }
+        static int realFrames;
+        public static float realtimeSinceStartup { get { return (float)(realFrames * (double)Engine.FrameTime); } }
         public static int frameCount { get { return Engine.FrameCount; } }
         public static float timeScale { get { return _timeScale; } set { _timeScale = value; } }
 
@@ -21,14 +22,14 @@ namespace UnityEngine
         {
             deltaTime = Engine.FrameTime * _timeScale;
             timeAsDouble += deltaTime;
-            realtimeSinceStartup += Engine.FrameTime;
+            realFrames++;
         }
         internal static void Reset()
         {
             _timeScale = 1f;
             timeAsDouble = 0;
             deltaTime = 0f;
-            realtimeSinceStartup = 0f;
+            realFrames = 0;
         }
     }
 

@@ -99,6 +99,8 @@ public class JobTests
         Assert.Equal("Board_Speed(Clone)", skin.GetComponentInChildren<BoardCreator>().transform.GetChild(0).name);
         Assert.Equal("Hat_Cap(Clone)", skin.GetComponentInChildren<HatCreator>().transform.GetChild(0).name);
         Assert.Equal(1.3f, rider.BoardSpeed);
+        Assert.Equal(0.8f, rider.BoardHandling);
+        Assert.Equal(0.9f, rider.BoardTricks);
         Assert.Equal("Camera_Forest(Clone)", Camera.main.name);
         Assert.Single(Engine.FindAll<MenuControllerPlay>());
         Assert.Single(Engine.FindAll<Minimap>());

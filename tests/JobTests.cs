@@ -42,6 +42,8 @@ public class JobTests
         Assert.Contains("menu RiderMenu: Board", Play.Show());
         Play.Press("Backspace");
         Assert.Contains("menu MainMenu: Play", Play.Show());
+        Play.Press("Backspace");
+        Assert.Contains("menu MainMenu: Play", Play.Show());
         Assert.DoesNotContain("RiderMenu", Play.Show());
     }
 

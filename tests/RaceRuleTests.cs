@@ -7,6 +7,42 @@ using Xunit;
 public class RaceRuleTests
 {
     [Fact]
+    public void ASavedChoiceOutOfRangeRidesTheDefaultSkinAndBoard()
+    {
+        Play.Start();
+        GameController.instance.SaveSkinSelection(9);
+        GameController.instance.SaveBoardSelection(9);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("play_Forest");
+        Play.Run("1");
+        Assert.Contains("Warning: Selected skin does not exist. Returning to default skin.", Play.Log.ToString());
+        Transform skin = Play.Rider.mesh.transform.GetChild(0);
+        Assert.Equal("Skin_Red(Clone)", skin.name);
+        Assert.Equal("Board_Basic(Clone)", skin.GetComponentInChildren<BoardCreator>().transform.GetChild(0).name);
+    }
+
+    [Fact]
+    public void TutorialTrickStageSendsOnWithEnoughPointsAndBackWithout()
+    {
+        Play.Race("Tutorial");
+        Play.Run("1 Space");
+        Transform trick = GameObject.Find("TrickDone").transform;
+        Play.Rider.SetPoints(49);
+        Play.Rider.transform.position = trick.position;
+        Play.Run("2");
+        Assert.Equal("Try again!", Play.Text("TutorialText"));
+        Play.Run("100");
+        Assert.Equal(new Vector3(600f, 2.5f, 0f), Play.Rider.transform.position);
+
+        Play.Rider.SetPoints(50);
+        Play.Rider.transform.position = trick.position;
+        Play.Run("2");
+        Assert.Equal("Great!", Play.Text("TutorialText"));
+        Play.Run("100");
+        Assert.True(Vector3.Distance(new Vector3(900f, 2.5f, 0f), Play.Rider.transform.position) < 0.5f);
+        Assert.Equal("Tutorial finished!", Play.Text("TutorialText"));
+    }
+
+    [Fact]
     public void LightningMoverRunsTheSplineInItsDurationAndTheMinimapStaysAbove()
     {
         Play.Race("Forest");

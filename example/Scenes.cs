@@ -176,7 +176,7 @@ namespace Example
 
             // Stage 1: boost over a gap; stage 2: drift on an open square; stage 3: a trick off a
             // drop; then the finish.
-            Transform stage2 = Make("Stage2", level, 200f, 2.5f, 0f).transform;
+            Transform stage2 = Make("Stage2", level, 300f, 2.5f, 0f).transform;
             Transform stage3 = Make("Stage3", level, 600f, 2.5f, 0f).transform;
             Transform finish = Make("Finish", level, 900f, 2.5f, 0f).transform;
 
@@ -188,12 +188,12 @@ namespace Example
             boosted.TransformTo = stage2;
             boosted.TransformBack = start.transform;
 
-            Box("Drift square", level, new Vector3(200f, -5f, 130f), new Vector3(300f, 10f, 300f), TerrainLayer);
-            Checkpoint(level, 1, 200f, 0f, 0f);
-            DriftTracker drift = Trigger<DriftTracker>("DriftTracker", level, new Vector3(200f, 2f, 40f), new Vector3(40f, 6f, 6f));
+            Box("Drift square", level, new Vector3(300f, -5f, 40f), new Vector3(400f, 10f, 400f), TerrainLayer);
+            Checkpoint(level, 1, 300f, 0f, 0f);
+            DriftTracker drift = Trigger<DriftTracker>("DriftTracker", level, new Vector3(300f, 2f, 40f), new Vector3(40f, 6f, 6f));
             drift.MaxDriftTime = 10f;
             drift.ToTransform = stage3;
-            Trigger<DriftFail>("DriftFail", level, new Vector3(200f, 2f, 275f), new Vector3(300f, 6f, 6f)).transformTo = stage2;
+            Trigger<DriftFail>("DriftFail", level, new Vector3(300f, 2f, 235f), new Vector3(400f, 6f, 6f)).transformTo = stage2;
 
             Track(level, "Trick run", 0f, -20f, 300f, "Untagged", 600f);
             Track(level, "Trick landing", -100f, 250f, 800f, "Untagged", 600f);

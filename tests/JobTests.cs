@@ -156,9 +156,13 @@ public class JobTests
         Play.Run("100 W", "60 W", "40 W Space", "110 W", "50 W UpArrow");
         Assert.Equal("150", Play.Text("TempScore"));
         Assert.Equal("0", Play.Text("TotalScore"));
+        Material hands = Play.Actions.handTrailMaterial;
+        Assert.Equal(1f, hands.GetColor("_TintColor").a);
         Play.Run("80 W");
         Assert.Equal("150", Play.Text("TotalScore"));
         Assert.Equal("Score: 1500", Play.Text("Score"));
+        Assert.True(hands.GetColor("_TintColor").a < 1f);
+        Assert.Contains(Play.Rider.GetComponent<AudioSource>().played, c => c.name == "landing");
     }
 
     [Fact]
@@ -173,6 +177,11 @@ public class JobTests
         Material warp = Play.Find<MenuControllerPlay>().boostEffectMaterial;
         Assert.True(warp.GetFloat("_AlphaScale") > 0f);
         Assert.True(Play.Find<LineRenderer>().positions.Length == 6);
+        Assert.Equal(Play.Rider.IsBoostIncreasing(), GameObject.Find("Electric").GetComponent<Animator>().GetBool("BoostIncreasing"));
+        Assert.Equal(Camera.main.GetComponent<OneColorOverlay>().color, Play.Get<Material>(Camera.main.GetComponent<OneColorOverlay>(), "m_Material").GetColor("_Color"));
+        Assert.True(GameObject.Find("Windmill").transform.eulerAngles.z > 0f);
+        Assert.True(GameObject.Find("Waterfall").GetComponent<MeshRenderer>().sharedMaterial.GetTextureOffset("_MainTex").y < 0f);
+        Assert.Equal(Play.Rider.transform.position + new Vector3(0f, 1000f, 0f), Play.Find<Minimap>().transform.position);
 
         Play.Run("400 W");
         Assert.Contains("image WhiteFade: fill 1.00 alpha 0.3", Play.Show());
@@ -240,8 +249,9 @@ public class JobTests
     public void RaceEndTakesANameAndKeepsTheTableByTime()
     {
         Play.Race("Forest");
-        Play.Run("100 W", "60 W", "40 W Space", "110 W", "50 W UpArrow", "80 W", "600 W");
+        Play.Run("100 W", "60 W", "40 W Space", "110 W", "50 W UpArrow", "80 W", "230 W");
         Assert.Contains("menu NameEntry: Confirm", Play.Show());
+        Assert.Equal("Finish!", Play.Text("Finish"));
         Play.Run("type Ann", "type x\\b!", "20");
         Assert.Equal("Ann!", Play.Text("NameInput"));
         GameObject caret = Play.Get<GameObject>(Play.Find<TextCaret>(), "_caret");
@@ -251,6 +261,10 @@ public class JobTests
 
         Play.Run("1 Return", "60");
         Assert.StartsWith("1: Ann!  Score [150] Time [00:12:", Play.Text("YourRank"));
+        Assert.Null(Play.Text("Finish"));
+        Color title = Play.Find<TextRainbowfier>().GetComponent<UnityEngine.UI.Text>().color;
+        Play.Run("5");
+        Assert.NotEqual(title, Play.Find<TextRainbowfier>().GetComponent<UnityEngine.UI.Text>().color);
         string table = File.ReadAllText(Path.Combine(Play.DataPath, "Savedata", "highscore_Forest.derp"));
         Assert.Contains("name=\"Ann!\"", table);
         Play.Run("1 Return", "2");
@@ -292,7 +306,7 @@ public class JobTests
         Assert.DoesNotContain("Window1", Play.Show());
 
         Play.Run("350 W", "100 W");
-        Assert.Equal(200f, Play.Rider.transform.position.x);
+        Assert.Equal(300f, Play.Rider.transform.position.x);
         Play.Run("50 W");
         Assert.Contains("Keyboard2", Play.Show());
         Play.Run("100", "1 W", "60 W", "300 W LeftShift A");

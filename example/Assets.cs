@@ -84,7 +84,7 @@ namespace Example
             GameObject root = Prefab("PlayerPrefab");
             GameObject player = Make("Player", root.transform);
             player.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 4f);
-            player.AddComponent<Rigidbody>().isKinematic = true;
+            player.AddComponent<Rigidbody>();
             player.AddComponent<AudioSource>();
             AudioController audio = player.AddComponent<AudioController>();
             audio.deathClip = new AudioClip { name = "death" };

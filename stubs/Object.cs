@@ -178,7 +178,6 @@ namespace UnityEngine
             get { return _enabled; }
             set { _enabled = value; }
         }
-        public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

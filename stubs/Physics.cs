@@ -29,10 +29,7 @@ namespace UnityEngine
     }
 
     /// <summary>Only marks its object as a body: a trigger reports contacts with bodies alone, as in Unity.</summary>
-    public class Rigidbody : Component
-    {
-        public bool isKinematic;
-    }
+    public class Rigidbody : Component { }
 
     public struct RaycastHit
     {

@@ -10,12 +10,9 @@ namespace UnityEngine
         static float _timeScale = 1f;
         internal static double timeAsDouble;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-        public static float fixedDeltaTime { get { return Engine.FrameTime; } }
         public static float time { get { return (float)timeAsDouble; } }
         static int realFrames;
         public static float realtimeSinceStartup { get { return (float)(realFrames * (double)Engine.FrameTime); } }
-        public static int frameCount { get { return Engine.FrameCount; } }
         public static float timeScale { get { return _timeScale; } set { _timeScale = value; } }
 
         internal static void Advance()

@@ -20,7 +20,6 @@ namespace UnityEngine
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
         public Transform parent { get { return _parent; } set { SetParent(value); } }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
@@ -36,7 +35,6 @@ namespace UnityEngine
         }
         public Vector3 lossyScale { get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
@@ -52,7 +50,6 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(_localRotation) * (p - _localPosition);
             return new Vector3(v.x / _localScale.x, v.y / _localScale.y, v.z / _localScale.z);
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)

@@ -78,6 +78,9 @@ public class JobTests
         Assert.Contains("image TrickBar: fill 1.00", Play.Show());
         Play.Press("RightArrow");
         Assert.Equal(0, GameController.instance.selectedBoard);
+        Play.Find<SelectPreviewBoard>().SelectPreviewModel(5);
+        Assert.Contains("Warning: Preview models list has only 3 items. Item at index 5 can't be diplayed.", Play.Log.ToString());
+        Assert.Equal(0, GameController.instance.selectedBoard);
 
         Play.Press("DownArrow", "RightArrow", "DownArrow", "RightArrow");
         Assert.Equal(1, GameController.instance.selectedSkin);
@@ -241,6 +244,7 @@ public class JobTests
         Play.Press("JoystickButton7", "DownArrow", "Return");
         Assert.Equal(new Vector3(0f, 2.5f, 0f), Play.Rider.transform.position);
         Assert.Equal(1f, Time.timeScale);
+        Assert.True(File.Exists(Path.Combine(Play.DataPath, "Savedata", "record_Forest.derp")));
         Play.Press("Escape", "DownArrow", "DownArrow", "Return");
         Assert.Equal("menu_main", SceneManager.GetActiveScene().name);
     }

@@ -160,7 +160,7 @@ public class InputSystem : MonoBehaviour
     /// <summary>
     /// Controller axes are named after the controller and the axis, e.g. "xbox_horizontal".
     /// </summary>
-    public static string AxisName(CustomInput input)
+    private static string AxisName(CustomInput input)
     {
         return input.cont + "_" + input.contAxis;
     }

@@ -4,8 +4,14 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Rules of the game's classes that run on the engine stand-in's frames, physics and input.</summary>
-public class EngineRuleTests
+public class EngineRuleTests : System.IDisposable
 {
+    /// <summary>No script may have thrown along the way.</summary>
+    public void Dispose()
+    {
+        Assert.Empty(Engine.Errors);
+    }
+
     static void Empty()
     {
         Play.Start();

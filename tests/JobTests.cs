@@ -5,8 +5,14 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>One test a job, each run from the start as a user would.</summary>
-public class JobTests
+public class JobTests : System.IDisposable
 {
+    /// <summary>No script may have thrown along the way.</summary>
+    public void Dispose()
+    {
+        Assert.Empty(Engine.Errors);
+    }
+
     [Fact]
     public void StartOpensTheMainMenuAndKeepsTheGameControllerAcrossScenes()
     {

@@ -4,8 +4,14 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Rules of the race: the rider's handling, triggers, checkpoints, ghost and tutorial.</summary>
-public class RaceRuleTests
+public class RaceRuleTests : System.IDisposable
 {
+    /// <summary>No script may have thrown along the way.</summary>
+    public void Dispose()
+    {
+        Assert.Empty(Engine.Errors);
+    }
+
     [Fact]
     public void ASavedChoiceOutOfRangeRidesTheDefaultSkinAndBoard()
     {

@@ -6,8 +6,14 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
-public class RuleTests
+public class RuleTests : System.IDisposable
 {
+    /// <summary>No script may have thrown along the way.</summary>
+    public void Dispose()
+    {
+        Assert.Empty(Engine.Errors);
+    }
+
     static void Forest(string dataPath = null)
     {
         Play.Start(dataPath);

@@ -151,8 +151,11 @@ public class JobTests : System.IDisposable
         Assert.Equal("140 km/h", Play.Text("Speed"));
         Play.Run("40 S");
         Assert.True(Play.Rider.GetSpeed() < 0);
-        Play.Run("100", "20 W D");
-        Assert.InRange(Play.Rider.transform.eulerAngles.y, 20f, 40f);
+        Play.Run("1 Q");
+        Assert.Equal(180f, Play.Rider.transform.eulerAngles.y, 1);
+        Assert.True(Play.Rider.GetSpeed() > 0);
+        Play.Run("1 Q", "100", "20 W D");
+        Assert.InRange(Play.Rider.transform.eulerAngles.y, 200f, 220f);
         Play.Run("20 W Space");
         Assert.True(Play.Rider.GetBoost() < 100f);
         Assert.True(Play.Rider.IsBoosting());

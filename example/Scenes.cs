@@ -111,7 +111,7 @@ namespace Example
 
         static void Forest(Assets assets)
         {
-            Transform level = Race(assets, out GameObject start);
+            Transform level = Race(assets, out _);
 
             // Upper track from the start to the drop at z 1000, the lower track 100 below it.
             Track(level, "Track start", 0f, -20f, 400f);

@@ -61,7 +61,6 @@ namespace UnityEngine
             if (!noTransform) AddComponent<Transform>();
         }
 
-        public GameObject gameObject { get { return this; } }
         internal bool isPrefab { get { return transform.root.gameObject.prefab; } }
         public bool activeInHierarchy
         {
@@ -163,7 +162,6 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }

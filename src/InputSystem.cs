@@ -83,6 +83,9 @@ public class InputSystem : MonoBehaviour
 
     public CustomInput[] inputs;
 
+    //the frame whose state the inputs hold
+    private int updatedFrame = -1;
+
     void Awake()
     {
         if (instance == null) {
@@ -96,6 +99,19 @@ public class InputSystem : MonoBehaviour
 
     void Update()
     {
+        UpdateInputs();
+    }
+
+    /// <summary>
+    /// Brings the inputs up to date once a frame, on the first read, so whoever reads them sees
+    /// this frame's state, even before this Update runs.
+    /// </summary>
+    private void UpdateInputs()
+    {
+        if (updatedFrame == Time.frameCount) {
+            return;
+        }
+        updatedFrame = Time.frameCount;
         foreach (CustomInput input in inputs) {
             UpdateInput(input);
         }
@@ -167,6 +183,7 @@ public class InputSystem : MonoBehaviour
 
     private CustomInput Find(string name, int set)
     {
+        UpdateInputs();
         foreach (CustomInput input in inputs) {
             if (input.inputName == name && input.inputSet == set) {
                 return input;
@@ -204,6 +221,7 @@ public class InputSystem : MonoBehaviour
     //Menus read the inputs of every set, so keyboard and controller both drive them
     private int GetMenuDirection(string name)
     {
+        UpdateInputs();
         foreach (CustomInput input in inputs) {
             if (input.inputName == name && input.trueDir != 0) {
                 return input.trueDir;
@@ -213,6 +231,7 @@ public class InputSystem : MonoBehaviour
     }
     private bool GetMenuDown(string name)
     {
+        UpdateInputs();
         foreach (CustomInput input in inputs) {
             if (input.inputName == name && input.isDown) {
                 return true;

@@ -14,6 +14,7 @@ namespace UnityEngine
         static int realFrames;
         public static float realtimeSinceStartup { get { return (float)(realFrames * (double)Engine.FrameTime); } }
         public static float timeScale { get { return _timeScale; } set { _timeScale = value; } }
+        public static int frameCount { get { return Engine.FrameCount; } }
 
         internal static void Advance()
         {

@@ -256,6 +256,8 @@ public class JobTests : System.IDisposable
         Assert.True(File.Exists(Path.Combine(Play.DataPath, "Savedata", "record_Forest.derp")));
         Play.Press("Escape", "DownArrow", "DownArrow", "Return");
         Assert.Equal("menu_main", SceneManager.GetActiveScene().name);
+        Assert.Contains("menu MainMenu: Play", Play.Show());
+        Assert.DoesNotContain("Warning", Play.Log.ToString());
     }
 
     [Fact]

@@ -196,18 +196,18 @@ namespace Example
             Trigger<DriftFail>("DriftFail", level, new Vector3(300f, 2f, 235f), new Vector3(400f, 6f, 6f)).transformTo = stage2;
 
             Track(level, "Trick run", 0f, -20f, 300f, "Untagged", 600f);
-            Track(level, "Trick landing", -100f, 250f, 800f, "Untagged", 600f);
+            Track(level, "Trick landing", -200f, 250f, 1400f, "Untagged", 600f);
             Checkpoint(level, 2, 600f, 0f, 0f);
             Trigger<TrickTutorialStart>("TrickTutorialStart", level, new Vector3(600f, 2f, 20f), new Vector3(40f, 6f, 6f));
-            TutorialTrickTransform trick = Trigger<TutorialTrickTransform>("TrickDone", level, new Vector3(600f, -98f, 650f), new Vector3(40f, 6f, 6f));
-            trick.RequiredPoints = 50;
+            TutorialTrickTransform trick = Trigger<TutorialTrickTransform>("TrickDone", level, new Vector3(600f, -198f, 900f), new Vector3(40f, 6f, 6f));
+            trick.RequiredPoints = 500;
             trick.TransformTo = finish;
             trick.TransformBack = stage3;
 
             Track(level, "Finish run", 0f, -20f, 300f, "Untagged", 900f);
             Checkpoint(level, 3, 900f, 0f, 200f, true);
             Make("WhiteFadeTarget", level, 900f, 2.5f, 250f).tag = "WhiteFadeTarget";
-            Trigger<DeathTrigger>("DeathVolume", level, new Vector3(480f, -50f, 320f), new Vector3(1040f, 220f, 800f));
+            Trigger<DeathTrigger>("DeathVolume", level, new Vector3(480f, -100f, 620f), new Vector3(1040f, 320f, 1600f));
         }
 
         static GameObject Popup(string name, Transform canvas)

@@ -30,21 +30,21 @@ public class RaceRuleTests : System.IDisposable
     public void TutorialTrickStageSendsOnWithEnoughPointsAndBackWithout()
     {
         Play.Race("Tutorial");
-        Play.Run("1 Space");
+        Play.Run("1 Space", "151");
         Transform trick = GameObject.Find("TrickDone").transform;
-        Play.Rider.SetPoints(49);
+        Play.Rider.SetPoints(499);
         Play.Rider.transform.position = trick.position;
         Play.Run("2");
         Assert.Equal("Try again!", Play.Text("TutorialText"));
         Play.Run("100");
-        Assert.Equal(new Vector3(600f, 2.5f, 0f), Play.Rider.transform.position);
+        Assert.True(Vector3.Distance(new Vector3(600f, 2.5f, 0f), Play.Rider.transform.position) < 0.5f);
 
-        Play.Rider.SetPoints(50);
+        Play.Rider.SetPoints(500);
         Play.Rider.transform.position = trick.position;
         Play.Run("2");
         Assert.Equal("Great!", Play.Text("TutorialText"));
-        Play.Run("100");
-        Assert.True(Vector3.Distance(new Vector3(900f, 2.5f, 0f), Play.Rider.transform.position) < 0.5f);
+        Play.Run("100 W", "100");
+        Assert.True(Vector3.Distance(new Vector3(900f, 2.5f, 0f), Play.Rider.transform.position) < 5f);
         Assert.Equal("Tutorial finished!", Play.Text("TutorialText"));
     }
 

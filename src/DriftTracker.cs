@@ -22,11 +22,13 @@ public class DriftTracker : MonoBehaviour {
 
 	private void OnTriggerEnter(Collider other)
 	{
+		// Only the player's first entry starts the timer loop; later entries and other colliders
+		// are ignored.
+		if (player || !other.GetComponent<ThirdPersonController>()) return;
         //gets playercontroller script and starts drift timer when player triggers
 		player = other;
 		script = player.GetComponent<ThirdPersonController>();
 		Debug.Log("player triggered");
-		// Each entry starts another timer loop, and the earlier loops keep running.
 		StartCoroutine(DriftTimer());
 		TutContScript.ShowWindow2();
 		TutContScript.PauseGame();
@@ -51,8 +53,8 @@ public class DriftTracker : MonoBehaviour {
 					TutContScript.SetText(timer.ToString("0.0") + "s / 10.0s");
 				}
 
-				// Once the target is reached, trigger stays false for good, so later loops only
-				// idle.
+				// Once the target is reached, trigger stays false for good, so the loop only
+				// idles.
 				if (timer >= MaxDriftTime)
 				{
 					trigger = false;

@@ -286,18 +286,18 @@ public class GameController : MonoBehaviour {
 
         print(savefileName);
 
-        //Checking savefiles existance and creating new ones if they doesn't exists
-        if (!File.Exists(savefileName)) {
-            // With no file yet, this writes whatever is in memory, which is an empty table the
-            // first time.
-            SaveHighscore();
-        }
-
         //Reseting list variables
         numberOfHighscores = 0;
         highscoreNames.Clear();
         highscoreTimes.Clear();
         highscorePoints.Clear();
+
+        //Checking savefiles existance and creating new ones if they doesn't exists
+        if (!File.Exists(savefileName)) {
+            // With no file yet, this writes the table just emptied, so no other map's entries
+            // reach this map's file.
+            SaveHighscore();
+        }
 
         //Highscores
         XmlReader reader = XmlReader.Create(savefileName);

@@ -71,8 +71,9 @@ public class TextCaret : MonoBehaviour
         if (_active)
         {
             _active = false;
-            // Stopping can leave the caret visible if it happened during the on phase.
+            // Stopping during the on phase would leave the caret shown, so it is hidden here.
             StopCoroutine(_coroutine);
+            _caret.SetActive(false);
         }
     }
 

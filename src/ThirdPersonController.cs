@@ -725,9 +725,9 @@ public class ThirdPersonController : MonoBehaviour
             }
         }
 
-        // This is a fraction removed per frame, not per second. With 0.1 a grounded board loses
-        // 10% every Update call, so the effect depends on frame rate.
-        SpeedZ *= (1f - deceleration);
+        // This is the fraction removed per 0.02 s, scaled by the frame's time: with 0.1 a
+        // grounded board loses 10% each 0.02 s whatever the frame rate.
+        SpeedZ *= (1f - deceleration * Time.deltaTime * 50f);
     }
 
     private void Drift(bool RTLF)
@@ -802,9 +802,9 @@ public class ThirdPersonController : MonoBehaviour
 
     private void SupportInput()
     {
-        // Switch turns the board round only when grounded and stopped or reversing. Speed is
-        // mirrored to forward.
-        if (switchValue && grounded && SpeedZ <= 0f)
+        // Switch turns the board round once a press, only when grounded and stopped or
+        // reversing. Speed is mirrored to forward.
+        if (switchDown && grounded && SpeedZ <= 0f)
         {
             SpeedZ = Mathf.Abs(SpeedZ);
             transform.Rotate(0f, 180f, 0f);
@@ -925,7 +925,7 @@ public class ThirdPersonController : MonoBehaviour
                     if (Vector3.Angle(transform.right, WallDetect.normal) >= 90f)
                     {
                         collided = true;
-                        if (SpeedZ > MinCollideDeathSpeed && Mathf.Abs(currentAngle) > 140)
+                        if (SpeedZ > MinCollideDeathSpeed && Vector3.Angle(transform.forward, WallDetect.normal) > 140f)
                         {
                             playerActions.PlayerDeath();
                         }
@@ -939,10 +939,10 @@ public class ThirdPersonController : MonoBehaviour
                         }
                     }
 
-                    if (Vector3.Angle(transform.right, WallDetect.normal) < 90f)
+                    else if (Vector3.Angle(transform.right, WallDetect.normal) < 90f)
                     {
                         collided = true;
-                        if (SpeedZ > MinCollideDeathSpeed && Mathf.Abs(currentAngle) > 140)
+                        if (SpeedZ > MinCollideDeathSpeed && Vector3.Angle(transform.forward, WallDetect.normal) > 140f)
                         {
                             playerActions.PlayerDeath();
                         }

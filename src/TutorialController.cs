@@ -37,9 +37,12 @@ public class TutorialController : MonoBehaviour {
     private Text timer;
 
     void Start() {
-        // Find returns null when no "GameController(Clone)" object exists, so GetComponent throws
-        // before the null check below is reached.
-        GameCont = GameObject.Find("GameController(Clone)").GetComponent<GameController>();
+        // Find returns null when no "GameController(Clone)" object exists; GameCont then keeps
+        // its inspector value.
+        GameObject gameControllerObject = GameObject.Find("GameController(Clone)");
+        if (gameControllerObject) {
+            GameCont = gameControllerObject.GetComponent<GameController>();
+        }
         if (GameCont) {
             InputSet = GameCont.currentInputSet;
         }

@@ -68,8 +68,9 @@ public class EngineRuleTests : System.IDisposable
         Play.Run("1");
         Assert.True(mark.activeSelf);
         caret.DeactivateCaret();
+        Assert.False(mark.activeSelf);
         Play.Run("50");
-        Assert.True(mark.activeSelf);
+        Assert.False(mark.activeSelf);
     }
 
     [Fact]

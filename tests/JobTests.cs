@@ -159,6 +159,10 @@ public class JobTests : System.IDisposable
         Play.Run("20 W Space");
         Assert.True(Play.Rider.GetBoost() < 100f);
         Assert.True(Play.Rider.IsBoosting());
+
+        Play.Race("Forest");
+        Play.Run("3 Q S");
+        Assert.Equal(180f, Play.Rider.transform.eulerAngles.y, 1);
     }
 
     [Fact]
@@ -232,6 +236,11 @@ public class JobTests : System.IDisposable
         Play.Run("50");
         Assert.True(Play.Rider.enabled);
         Assert.InRange(Play.Rider.GetSpeed(), 40, 60);
+
+        Play.Rider.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
+        Play.Rider.SetSpeed(300f);
+        Play.Run("10");
+        Assert.False(Play.Rider.enabled);
     }
 
     [Fact]
@@ -312,6 +321,12 @@ public class JobTests : System.IDisposable
     [Fact]
     public void TutorialPausesForItsWindowsAndLeadsThroughItsStages()
     {
+        Play.Start();
+        GameController.instance.name = "GameController";
+        SceneManager.LoadScene("play_Tutorial");
+        Play.Run("2");
+        Assert.Equal("Boost to the other side!", Play.Text("TutorialText"));
+
         Play.Race("Tutorial");
         Assert.Contains("image Window1 picture: fill 1.00 alpha 1.00 Keyboard1", Play.Show());
         Assert.Equal("Boost to the other side!", Play.Text("TutorialText"));
@@ -324,8 +339,14 @@ public class JobTests : System.IDisposable
         Assert.Equal(300f, Play.Rider.transform.position.x);
         Play.Run("50 W");
         Assert.Contains("Keyboard2", Play.Show());
-        Play.Run("100", "1 W", "60 W", "300 W LeftShift A");
+        int speed = Play.Rider.GetSpeed();
+        Play.Run("100");
+        Assert.Equal(speed, Play.Rider.GetSpeed());
+        Play.Run("1 W", "60 W", "300 W LeftShift A");
         Assert.EndsWith("s / 10.0s", Play.Text("TutorialText"));
+        Play.Rider.transform.position = GameObject.Find("DriftTracker").transform.position;
+        Play.Run("2");
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

@@ -39,6 +39,11 @@ public class RuleTests : System.IDisposable
         Assert.Equal(9f, gc.GetHighscoreTime(3));
         Assert.Equal("B", gc.GetHighscoreName(-1));
 
+        Play.Run("1");
+        SceneManager.LoadScene("play_Tutorial");
+        Assert.Equal("", gc.GetHighscoreName(0));
+        Assert.DoesNotContain("pos0", File.ReadAllText(Path.Combine(Play.DataPath, "Savedata", "highscore_Tutorial.derp")));
+
         Assert.Equal("62:05:50", GameController.FormatTime(3725.5f));
         Assert.Equal("01:01:25", GameController.FormatTime(61.25f));
     }

@@ -12,6 +12,7 @@ public class JumpTrigger : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
     {
+		if (!other.GetComponent<ThirdPersonController>()) return;
 		//Adds Jump Speed To Up-Direction
 		if (other.GetComponent<ThirdPersonController>().GetSpeed() > 40&& triggered == false) {
 			Debug.Log ("Jumped");

@@ -86,11 +86,11 @@ public class LightningCreator : MonoBehaviour {
         Vector3 newAngle = orginals[1] - orginals[0];
         newAngle.x *= side;
         // The handle direction is rotated a random amount about Y and only its x part is used.
-        // Point 5 also uses angleOffset0.
+        // Point 1 uses angleOffset0 and point 5 angleOffset1.
         spline.SetControlPoint(1, new Vector3(side * orginals[1].x + (Quaternion.Euler(0 ,Random.Range(-values.angleOffset0, values.angleOffset0) ,0) * newAngle).x, orginals[1].y, orginals[1].z));
         Vector3 newAngle2 = orginals[5] - orginals[6];
         newAngle2.x *= side;
-        spline.SetControlPoint(5, new Vector3(side * orginals[5].x + (Quaternion.Euler(0, Random.Range(-values.angleOffset0, values.angleOffset0), 0) * newAngle2).x, orginals[5].y, orginals[5].z)); 
+        spline.SetControlPoint(5, new Vector3(side * orginals[5].x + (Quaternion.Euler(0, Random.Range(-values.angleOffset1, values.angleOffset1), 0) * newAngle2).x, orginals[5].y, orginals[5].z)); 
 
         active = true;
         counter = 0;

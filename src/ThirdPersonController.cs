@@ -815,11 +815,11 @@ public class ThirdPersonController : MonoBehaviour
         {
             currentBoostAmount -= boostDepletion * Time.deltaTime * 1.25f;
             Boosting = true;
-            boardActions.SetNormalTrail();
+            boardActions.SetBoostTrail();
         }
         else
         {
-            boardActions.SetBoostTrail();
+            boardActions.SetNormalTrail();
             Boosting = false;
         }
 

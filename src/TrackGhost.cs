@@ -88,11 +88,12 @@ public class TrackGhost : MonoBehaviour {
 
 		CombineSavefileName();
 		InitializeGhostRecording ();
+		// Recording starts before loading, so a save file that fails to read stops only playback.
+		StartGhostRecording ();
 		// Loading has to come before StartGhostPlayback, because playback checks the loaded tick
 		// count.
 		LoadGhost ();
 
-		StartGhostRecording ();
 		StartGhostPlayback ();
         
 	}
@@ -360,7 +361,7 @@ public class TrackGhost : MonoBehaviour {
 		// Turning off the resolver stops the reader from loading external resources named in the
 		// file.
 		settings.XmlResolver = null;
-		XmlReader reader = XmlReader.Create(path, settings);
+		using XmlReader reader = XmlReader.Create(path, settings);
 
 		int itr = 0;
 

@@ -12,6 +12,8 @@ public class TutorialTransform : MonoBehaviour {
 
 	private void OnTriggerEnter(Collider collision)
 	{
+		// Other colliders, and entries while the teleport timer runs, are ignored.
+		if (player || !collision.transform.GetComponent<ThirdPersonController>()) return;
 		TutContScript = GameObject.FindGameObjectWithTag("TutorialController").GetComponent<TutorialController>();
 		script = collision.transform.GetComponent<ThirdPersonController>();
 		player = collision;
@@ -29,6 +31,7 @@ public class TutorialTransform : MonoBehaviour {
 		script.SetSpeedX(0f);
 		player.transform.position = TransformTo.position;
 		TutContScript.SetText(null);
+		player = null;
 		
 	}
 

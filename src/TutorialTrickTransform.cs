@@ -17,6 +17,7 @@ public class TutorialTrickTransform : MonoBehaviour {
 	
 	private void OnTriggerEnter(Collider collision)
 	{
+		if (!collision.transform.GetComponent<ThirdPersonController>()) return;
 		TutContScript = GameObject.FindGameObjectWithTag("TutorialController").GetComponent<TutorialController>();
 		script = collision.transform.GetComponent<ThirdPersonController>();
 		player = collision;

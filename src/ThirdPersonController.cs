@@ -185,7 +185,7 @@ public class ThirdPersonController : MonoBehaviour
 
     bool paused = false;
     public bool x;
-    bool Res1 = false, Res2 = false, Res3 = false;
+    bool sparksLeftPaused = false, sparksRightPaused = false, boostPaused = false;
     /// <summary>
     /// Pause records which effects were playing, so that Resume restarts only those.
     /// </summary>
@@ -197,17 +197,17 @@ public class ThirdPersonController : MonoBehaviour
         if(ESparksLeft.IsAlive())
         {
             ESparksLeft.Pause();
-            Res1 = true;
+            sparksLeftPaused = true;
         }
         if(ESparksRight.IsAlive())
         {
             ESparksRight.Pause();
-            Res2 = true;
+            sparksRightPaused = true;
         }
         if(Boosting)
         {
             PauseBoost(true);
-            Res3 = true;
+            boostPaused = true;
         }
 
     }
@@ -216,20 +216,20 @@ public class ThirdPersonController : MonoBehaviour
         paused = false;
         animator.enabled = true;
 
-        if(Res1)
+        if(sparksLeftPaused)
         {
             ESparksLeft.Play();
-            Res1 = false;
+            sparksLeftPaused = false;
         }
-        if(Res2)
+        if(sparksRightPaused)
         {
             ESparksRight.Play();
-            Res2 = false;
+            sparksRightPaused = false;
         }
-        if(Res3)
+        if(boostPaused)
         {
             ResumeBoost();
-            Res3 = false;
+            boostPaused = false;
         }
         // A drift whose button was released during the pause ends on resume.
         if(!driftValue)
@@ -558,10 +558,10 @@ public class ThirdPersonController : MonoBehaviour
 
         hitAverage = (hit.distance + hitFront.distance) / 2f;
 
-        float combatAngle = Vector3.Angle(Vector3.up, transform.up);
+        float tiltAngle = Vector3.Angle(Vector3.up, transform.up);
 
         // upTdownF is true while the board's up is within 90° of world up.
-        if (combatAngle <= 90f)
+        if (tiltAngle <= 90f)
         {
             upTdownF = true;
         }
@@ -918,10 +918,9 @@ public class ThirdPersonController : MonoBehaviour
                 if (WallDetect.distance < SpeedZ * Time.deltaTime * speedscale * BoardSpeed)
                 {
 
-                    float currentAngle = 0f;
                     // 89 minus the angle between forward and the wall normal. A nose at 135° to
                     // the normal gives -46, so the board yaws 46° and loses 76 speed.
-                    currentAngle = 89f - Vector3.Angle(transform.forward, WallDetect.normal);
+                    float currentAngle = 89f - Vector3.Angle(transform.forward, WallDetect.normal);
                     if (Vector3.Angle(transform.right, WallDetect.normal) >= 90f)
                     {
                         collided = true;

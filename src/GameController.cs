@@ -421,24 +421,22 @@ public class GameController : MonoBehaviour {
         return FormatTime(return_);
     }
     /// <summary>
-    /// Takes seconds and formats them as "HH:SS:hh", where the middle field is seconds mod 60 and
-    /// the minutes are never shown. E.g. 3725.5 gives 372550 hundredths, so 50 hundredths, 5
-    /// seconds and 1 hour, shown as "01:05:50".
+    /// Takes seconds and formats them as "MM:SS:hh": whole minutes, seconds mod 60 and hundredths.
+    /// E.g. 3725.5 gives 372550 hundredths, so 50 hundredths, 5 seconds and 62 minutes, shown as
+    /// "62:05:50".
     /// </summary>
     public static string FormatTime(float time)
     {
-        int minutes = Mathf.RoundToInt(time * 100);
-        int miliseconds = minutes % 100;
+        int totalHundredths = Mathf.RoundToInt(time * 100);
+        int hundredths = totalHundredths % 100;
 
-        minutes -= miliseconds;
-        int seconds = minutes / 100 % 60;
+        totalHundredths -= hundredths;
+        int seconds = totalHundredths / 100 % 60;
 
-        minutes -= seconds * 100;
-        int hours = minutes / 60 / 100;
+        totalHundredths -= seconds * 100;
+        int minutes = totalHundredths / 60 / 100;
 
-        string return_ = hours.ToString("00") + ":" + seconds.ToString("00") + ":" + miliseconds.ToString("00");
-
-        return return_;
+        return minutes.ToString("00") + ":" + seconds.ToString("00") + ":" + hundredths.ToString("00");
     }
 
 

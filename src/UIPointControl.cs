@@ -6,13 +6,13 @@ public class UIPointControl : MonoBehaviour {
 
 	GameObject player;
 	float points;
-	Text speedT;
+	Text scoreText;
 
 	// Use this for initialization
 	void Start () {
 
 		player = GameObject.Find("Player");
-		speedT = GetComponent<Text>();
+		scoreText = GetComponent<Text>();
 
 	}
 	
@@ -23,6 +23,6 @@ public class UIPointControl : MonoBehaviour {
 
 		// Points are multiplied by ten only for display, so the stored value stays ten times
 		// smaller than the shown score.
-		speedT.text = "Score: " + (points*10f).ToString();
+		scoreText.text = "Score: " + (points*10f).ToString();
 	}
 }

@@ -71,26 +71,24 @@ public class LightningCreator : MonoBehaviour {
 
     public void Activate()
     {
-        Vector3[] orginals = originalPoints;
-
         // Random.Range(int, int) returns -10..9, so a 0 gives side = 1. That makes the right side
         // slightly more likely: 11 of 20 against 9 of 20.
         int side = (int)Mathf.Sign(Random.Range(-10, 10));
 
         // Points 0, 3 and 6 are mirrored on x by side and jittered. The spline must have at least
         // 7 control points.
-        spline.SetControlPoint(0, new Vector3(side * orginals[0].x + Random.Range(-values.sideOffset0, values.sideOffset0), orginals[0].y, orginals[0].z));
-        spline.SetControlPoint(3, new Vector3(side * orginals[3].x + Random.Range(-values.sideOffset1, values.sideOffset1), orginals[3].y, orginals[3].z));
-        spline.SetControlPoint(6, new Vector3(side * orginals[6].x + Random.Range(-values.sideOffset2, values.sideOffset2), orginals[6].y, orginals[6].z));
+        spline.SetControlPoint(0, new Vector3(side * originalPoints[0].x + Random.Range(-values.sideOffset0, values.sideOffset0), originalPoints[0].y, originalPoints[0].z));
+        spline.SetControlPoint(3, new Vector3(side * originalPoints[3].x + Random.Range(-values.sideOffset1, values.sideOffset1), originalPoints[3].y, originalPoints[3].z));
+        spline.SetControlPoint(6, new Vector3(side * originalPoints[6].x + Random.Range(-values.sideOffset2, values.sideOffset2), originalPoints[6].y, originalPoints[6].z));
 
-        Vector3 newAngle = orginals[1] - orginals[0];
+        Vector3 newAngle = originalPoints[1] - originalPoints[0];
         newAngle.x *= side;
         // The handle direction is rotated a random amount about Y and only its x part is used.
         // Point 1 uses angleOffset0 and point 5 angleOffset1.
-        spline.SetControlPoint(1, new Vector3(side * orginals[1].x + (Quaternion.Euler(0 ,Random.Range(-values.angleOffset0, values.angleOffset0) ,0) * newAngle).x, orginals[1].y, orginals[1].z));
-        Vector3 newAngle2 = orginals[5] - orginals[6];
+        spline.SetControlPoint(1, new Vector3(side * originalPoints[1].x + (Quaternion.Euler(0 ,Random.Range(-values.angleOffset0, values.angleOffset0) ,0) * newAngle).x, originalPoints[1].y, originalPoints[1].z));
+        Vector3 newAngle2 = originalPoints[5] - originalPoints[6];
         newAngle2.x *= side;
-        spline.SetControlPoint(5, new Vector3(side * orginals[5].x + (Quaternion.Euler(0, Random.Range(-values.angleOffset1, values.angleOffset1), 0) * newAngle2).x, orginals[5].y, orginals[5].z)); 
+        spline.SetControlPoint(5, new Vector3(side * originalPoints[5].x + (Quaternion.Euler(0, Random.Range(-values.angleOffset1, values.angleOffset1), 0) * newAngle2).x, originalPoints[5].y, originalPoints[5].z)); 
 
         active = true;
         counter = 0;

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>One test a job, each run from the start as a user would.</summary>
-public class JobTests : System.IDisposable
+/// <summary>One test a feature, each run from the start as a user would.</summary>
+public class FeatureTests : System.IDisposable
 {
     /// <summary>No script may have thrown along the way.</summary>
     public void Dispose()

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths that the features rest on.</summary>
 public class RuleTests : System.IDisposable
 {
     /// <summary>No script may have thrown along the way.</summary>
